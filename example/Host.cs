@@ -11,6 +11,11 @@ public static class Host
 {
     public const float FrameLength = 1 / 30f;
     static readonly List<(GameObject, GameObject)> touching = new List<(GameObject, GameObject)>();
+    static readonly Dictionary<string, string> clickedBy = new Dictionary<string, string>
+    {
+        ["StoreNext"] = "NextButton", ["StorePrev"] = "PrevButton", ["RoleNext"] = "NextButton2", ["RolePrev"] = "PrevButton2",
+        ["SteeringControl"] = "steeringControl", ["ButtonControl"] = "ButtonControl",
+    };
 
     public static void Start()
     {
@@ -57,6 +62,8 @@ public static class Host
         {
             case "send" when words.Count == 3 || words.Count == 4:
                 if (!first.activeInHierarchy) Console.WriteLine(first.name + " is inactive: nothing sent");
+                GameObject button = words[2] == "Buttons" && words.Count == 4 && clickedBy.ContainsKey(words[3]) ? Find(clickedBy[words[3]]) : null;
+                if (button && !button.GetComponent<Button>().interactable) { Console.WriteLine(button.name + " is not interactable: nothing sent"); return; }
                 first.SendMessage(words[2], words.Count == 4 ? words[3] : null);
                 return;
             case "touch" when words.Count == 3:
@@ -154,9 +161,8 @@ public static class Host
     {
         var line = new StringBuilder(indent + go.name + (go.activeSelf ? "" : " (inactive)"));
         if (go.tag != "Untagged") line.Append(" tag=" + go.tag);
-        Vector3 position = go.transform.position;
-        if (position.magnitude > 0) line.Append(" pos=" + position);
-        Vector3 facing = go.transform.rotation * new Vector3(0, 0, 1);
+        if (go.transform.localPosition.magnitude > 0) line.Append(" pos=" + go.transform.position);
+        Vector3 facing = go.transform.localRotation * new Vector3(0, 0, 1);
         if (facing.z < 0.9999f) line.Append(" facing=" + Math.Round((Math.Atan2(facing.x, facing.z) * 180 / Math.PI + 360) % 360) + "deg");
         foreach (Component component in go.GetComponents<Component>())
         {
@@ -164,13 +170,16 @@ public static class Host
             {
                 case Text text: line.Append(" text=\"" + text.text + "\""); break;
                 case Button button: if (!button.interactable) line.Append(" not-interactable"); break;
-                case Image image: line.Append(" sprite=" + (image.sprite ? image.sprite.name : "none") + " fill=" + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture)); break;
+                case Image image: line.Append((image.sprite ? " sprite=" + image.sprite.name : "") + (image.fillAmount < 1 ? " fill=" + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "")); break;
                 case Animator animator: line.Append(" animator{" + string.Join(", ", animator.parameters.Select(p => p.Key + "=" + p.Value.ToString().ToLower())) + "}" + (animator.enabled ? "" : " animator-off")); break;
                 case bl_MiniMapItem item: line.Append(item.iconShown ? " icon-shown" : " icon-hidden"); break;
                 case AudioSource audio: line.Append(audio.isPlaying ? " playing" : " stopped"); break;
                 case RCC_CarControllerV3 car: line.Append(" speed=" + Math.Round(car.speed) + "kmh" + (car.enabled ? " driven" : "")); break;
                 case Rigidbody body: line.Append(" constraints=" + body.constraints + (body.isKinematic ? " kinematic" : "")); break;
                 case Collider collider: if (!collider.enabled) line.Append(" collider-off"); break;
+                case bl_MiniMap map: line.Append(" map-target=" + (map.m_Target ? map.m_Target.name : "none")); break;
+                case bl_MMCompass compass: line.Append(" compass-target=" + (compass.Target ? compass.Target.name : "none")); break;
+                case RCC_Camera camera: line.Append(" player-car=" + (camera.playerCar ? camera.playerCar.name : "none")); break;
                 case FPSCounter counter: line.Append(" label=\"" + GUI.lastLabel + "\""); break;
                 case DayNightBuilding building: line.Append(" textures=" + string.Join(",", building.mat.Select(m => m.mainTexture.name))); break;
                 case Behaviour behaviour: if (!behaviour.enabled) line.Append(" " + behaviour.GetType().Name + "-off"); break;

@@ -49,7 +49,7 @@ public static class MainMenuScene
         script.SModelCashCostArray = new[] { 0, 2000 };
         script.SModelGoldCostArray = new[] { 0, 4 };
         script.VModelCashCostArray = new[] { 0, 4000, 8000 };
-        script.VModelGoldCostArray = new[] { 0, 10, 20 };
+        script.VModelGoldCostArray = new[] { 0, 3, 6 };
 
         script.Costumes = Models("Costumes", 3, script.RolePanel);
         script.NextButton2 = Button("NextButton2", script.RolePanel);

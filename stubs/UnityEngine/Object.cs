@@ -194,13 +194,9 @@ namespace UnityEngine
             get { return parentTransform; }
             set
             {
-                Vector3 worldPosition = position;
-                Quaternion worldRotation = rotation;
                 parentTransform?.children.Remove(this);
                 parentTransform = value;
                 value?.children.Add(this);
-                position = worldPosition;
-                rotation = worldRotation;
             }
         }
 

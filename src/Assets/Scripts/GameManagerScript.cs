@@ -1360,7 +1360,7 @@ public class GameManagerScript : MonoBehaviour
         {
             PlayerScripting.instance.CHealth = 100.0f;
             TotalHealthBooster--;
-            
+            PlayerPrefs.SetInt("HealthBoosters", TotalHealthBooster);
         }
     }
     public void RepairCar()
@@ -1369,7 +1369,7 @@ public class GameManagerScript : MonoBehaviour
         {
             GetInCar.instance.CRepairValue = 100.0f;
             TotalRepairKit--;
-
+            PlayerPrefs.SetInt("RepairKits", TotalRepairKit);
         }
     }
 
