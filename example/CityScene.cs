@@ -34,8 +34,9 @@ public static class CityScene
         gm.RCCcam.AddComponent<Camera>();
         gm.RCCcam.AddComponent<RCC_Camera>();
         gm.RCCcam.AddComponent<Collider>();
-        gm.RCCcam.AddComponent<CarCamScript>().Pedestrian = new GameObject[7];
-        for (int i = 0; i < 7; i++) gm.RCCcam.GetComponent<CarCamScript>().Pedestrian[i] = Prefab(Pedestrian("Citizen" + (i + 1), 0, 0));
+        var carCam = gm.RCCcam.AddComponent<CarCamScript>();
+        carCam.Pedestrian = new GameObject[7];
+        for (int i = 0; i < 7; i++) carCam.Pedestrian[i] = Prefab(Pedestrian("Citizen" + (i + 1), 0, 0));
         foreach (float z in new[] { 60f, 120f, 180f }) Place(Make("PedestrianNode"), -20, z).AddComponent<Collider>();
         gm.PersonCam.transform.position = gm.RCCcam.transform.position = new Vector3(0, 50, 0);
         gm.MiniMaps = Make("MiniMaps");

@@ -14,7 +14,8 @@ public static class Host
     static readonly Dictionary<string, string> clickedBy = new Dictionary<string, string>
     {
         ["StoreNext"] = "NextButton", ["StorePrev"] = "PrevButton", ["RoleNext"] = "NextButton2", ["RolePrev"] = "PrevButton2",
-        ["SteeringControl"] = "steeringControl", ["ButtonControl"] = "ButtonControl",
+        ["SteeringControl"] = "steeringControl", ["ButtonControl"] = "ButtonControl", ["BuyStore"] = "BuyButton", ["EquipStore"] = "EquipButton",
+        ["BuyRole"] = "BuyButton2", ["EquipRole"] = "EquipButton2",
     };
 
     public static void Start()
@@ -63,7 +64,7 @@ public static class Host
             case "send" when words.Count == 3 || words.Count == 4:
                 if (!first.activeInHierarchy) Console.WriteLine(first.name + " is inactive: nothing sent");
                 GameObject button = words[2] == "Buttons" && words.Count == 4 && clickedBy.ContainsKey(words[3]) ? Find(clickedBy[words[3]]) : null;
-                if (button && !button.GetComponent<Button>().interactable) { Console.WriteLine(button.name + " is not interactable: nothing sent"); return; }
+                if (button && (!button.activeInHierarchy || button.GetComponent<Button>()?.interactable == false)) { Console.WriteLine(button.name + " cannot be clicked: nothing sent"); return; }
                 first.SendMessage(words[2], words.Count == 4 ? words[3] : null);
                 return;
             case "touch" when words.Count == 3:

@@ -160,7 +160,7 @@ public class CarTests : GameTest
     }
 
     [Fact]
-    public void DrivingToTheDestinationCompletesOnlyWithTheWantedCar()
+    public void DrivingToTheDestinationCompletesARobberyOnlyWithTheWantedCarAndAFastAndFuriousMission()
     {
         City();
         StartMission("Mission1_3");
@@ -171,6 +171,11 @@ public class CarTests : GameTest
         EnterCar("Car_3 PlayerCar(Clone)");
         Run("touch \"Car_3 PlayerCar(Clone)\" Destination", "wait 0.1");
         Assert.True(Active("MissionCompFailPanel/Completed") && !Active("TargetCar"));
+        City();
+        StartMission("Mission1_7");
+        EnterCar("DefaultCar0");
+        Run("touch DefaultCar0 Destination", "wait 0.1");
+        Assert.True(Active("MissionCompFailPanel/Completed"));
     }
 
     [Fact]

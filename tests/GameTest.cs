@@ -15,6 +15,7 @@ public abstract class GameTest
         Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
         Time.timeScale = 1;
         AudioListener.pause = false;
+        GUI.lastLabel = null;
         MainMenuScripting.IsStore = false;
         MainMenuScripting.CurrentCar = MainMenuScripting.CurrentPistol = MainMenuScripting.CurrentRifle = MainMenuScripting.CurrentShotgun = MainMenuScripting.CurrentCostume = 0;
         GameManagerScript.OwnRifle = GameManagerScript.OwnShotgun = false;

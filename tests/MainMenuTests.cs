@@ -102,7 +102,7 @@ public class MainMenuTests : GameTest
         Assert.True(Active("Pistols/Pistols2") && !Active("Pistols/Pistols1"));
         Assert.False(Interactable("NextButton"));
         Assert.Equal("2500", Text("SModelCashCost"));
-        Assert.Contains("not interactable", Output("send MainMenu Buttons StoreNext"));
+        Assert.Contains("cannot be clicked", Output("send MainMenu Buttons StoreNext"));
         Run("send MainMenu Buttons Shotguns", "send MainMenu Buttons StoreNext");
         Assert.False(Interactable("NextButton"));
         Run("send MainMenu Buttons StorePrev");
