@@ -105,7 +105,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {

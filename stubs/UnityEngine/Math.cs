@@ -116,14 +116,9 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Clamp(float value, float min, float max)
-        {
-            return value < min ? min : value > max ? max : value;
-        }
-
         public static float Clamp01(float value)
         {
-            return Clamp(value, 0, 1);
+            return value < 0 ? 0 : value > 1 ? 1 : value;
         }
 
         public static float Lerp(float a, float b, float t)
