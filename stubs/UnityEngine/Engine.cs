@@ -34,13 +34,8 @@ namespace UnityEngine
 
         public static void Load(int level)
         {
-            foreach (GameObject go in objects)
-            {
-                go.destroyed = true;
-                foreach (Component component in go.components)
-                    component.destroyed = true;
-            }
-            objects.Clear();
+            foreach (GameObject go in objects.ToList())
+                if (go) DestroyNow(go);
             invokes.Clear();
             destroyQueue.Clear();
             levelToLoad = -1;
