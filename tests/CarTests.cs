@@ -9,11 +9,11 @@ public class CarTests : GameTest
     public void FAtTheLeftDoorPutsThePlayerInAndTheDoorStatesHandOverToTheCar()
     {
         City();
-        Run("key F");
+        Run("key F", "wait 0.1");
         Assert.False(GameManagerScript.PlayerInCar);
         Run("touch Player DefaultCar0/Doors/LeftDoor", "wait 0.1");
-        Assert.True(Active("EnterDoor"));
-        Run("key F");
+        Assert.True(Active("EnterDoor") && !GameManagerScript.PlayerInCar);
+        Run("key F", "wait 0.1");
         Assert.True(GameManagerScript.PlayerInCar);
         Assert.Equal("DefaultCar0", PlayerScripting.instance.Car.name);
         Assert.Equal("RCCcam", Find("MiniMaps").GetComponent<bl_MiniMap>().m_Target.name);
@@ -47,11 +47,11 @@ public class CarTests : GameTest
         Run("wait 0.1");
         StartMission($"Mission{level}_3");
         Object.Instantiate(Game.NewCar[other], new Vector3(0, 0, 0), Quaternion.identity);
-        Run($"touch Player \"{Game.NewCar[other].name}(Clone)/Doors/LeftDoor\"", "key F");
+        Run($"touch Player \"{Game.NewCar[other].name}(Clone)/Doors/LeftDoor\"", "key F", "wait 0.1");
         Assert.True(Active("TargetCar/WrongCar") && !Active("TargetCar/RightCar"));
         Assert.Equal("RobberyCar" + level, Find("TargetCar").GetComponent<UnityEngine.UI.Image>().sprite.name);
         Object.Instantiate(Game.NewCar[wanted], new Vector3(50, 0, 0), Quaternion.identity);
-        Run($"touch Player \"{Game.NewCar[wanted].name}(Clone)/Doors/LeftDoor\"", "key F");
+        Run($"leave Player \"{Game.NewCar[other].name}(Clone)/Doors/LeftDoor\"", $"touch Player \"{Game.NewCar[wanted].name}(Clone)/Doors/LeftDoor\"", "key F", "wait 0.1");
         Assert.True(Active("TargetCar/RightCar") && !Active("TargetCar/WrongCar"));
     }
 
@@ -111,6 +111,11 @@ public class CarTests : GameTest
         Assert.True(Find("Pedestrian2").GetComponent<PedestrianObject>().enabled);
         Assert.False(Find("Pedestrian1"));
         Assert.True(Find("DroppedCash(Clone)") || Find("DroppedBullets(Clone)"));
+        GameObject citizen = Find("RCCcam").GetComponent<CarCamScript>().Pedestrian[0];
+        Object.Instantiate(citizen, new Vector3(20, 0, 31), Quaternion.identity).name = "Runover1";
+        Object.Instantiate(citizen, new Vector3(21, 0, 31), Quaternion.identity).name = "Runover2";
+        Run("move DefaultCar0 20 0 31", "wait 0.034", "touch DefaultCar0 Runover1", "touch DefaultCar0 Runover2", "wait 1.1");
+        Assert.False(Find("Runover1") || Find("Runover2"));
     }
 
     [Fact]

@@ -51,7 +51,7 @@ public abstract class GameTest
 
     protected static void EnterCar(string car)
     {
-        Run($"touch Player \"{car}/Doors/LeftDoor\"", "key F", $"leave Player \"{car}/Doors/LeftDoor\"");
+        Run($"touch Player \"{car}/Doors/LeftDoor\"", "key F", "wait 0.1", $"leave Player \"{car}/Doors/LeftDoor\"");
         foreach (string state in new[] { "OpenDoor enter", "OpenDoor exit", "EnterCar enter", "CloseDoor exit" }) Run($"state \"{car}\" {state}");
         Run("wait 0.1");
     }

@@ -78,7 +78,7 @@ public class MissionTests : GameTest
         Assert.Equal((0, 3), (Pref("LastPlayedLevel"), Pref("LastPlayedMission")));
         Assert.False(Find("Mission1_1/Icon").GetComponent<bl_MiniMapItem>().iconShown);
         City();
-        Run("touch Player DefaultCar0/Doors/LeftDoor", "key F");
+        Run("touch Player DefaultCar0/Doors/LeftDoor", "key F", "wait 0.1");
         StartMission("Mission1_1");
         Assert.True(Active("GetOutToStartMission"));
         Assert.False(Active("Objective") || Game.MStarted);

@@ -64,6 +64,10 @@ public class OnFootTests : GameTest
         Assert.Equal(0, Game.CPbullets);
         Run("wait 0.1");
         Assert.Equal((5, 43), (Game.CPbullets, Pref("PBullets")));
+        Save("PBullets", 7);
+        for (int i = 0; i < 5; i++) Run("send Player Shoot");
+        Run("wait 0.1");
+        Assert.Equal("2/2", Text("PBtext"));
     }
 
     [Fact]
@@ -91,6 +95,10 @@ public class OnFootTests : GameTest
         Assert.True(Find("DroppedCash(Clone)") || Find("DroppedBullets(Clone)"));
         Run("wait 2");
         Assert.False(Active("Pedestrian1"));
+        City();
+        Run("key E", "mouse 14 60", "key Mouse4", "send Player Shoot", "send Player Shoot", "send Player Shoot", "wait 0.1");
+        Assert.True(Find("Pedestrian2").GetComponent<Animator>().GetBool("dead"));
+        Assert.False(Find("Pedestrian1").GetComponent<Animator>().GetBool("dead"));
     }
 
     [Fact]

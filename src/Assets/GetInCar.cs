@@ -59,7 +59,7 @@ public class GetInCar : MonoBehaviour {
             {
                 Instantiate(GameManagerScript.instance.DroppedBullets, gameObject.transform.position + new Vector3(0, 0.5f, 0), GameManagerScript.instance.DroppedBullets.transform.rotation);
             }
-            Invoke("DestroyCivilian",1);
+            Destroy(temp, 1);
         }
         if (col.tag == "Pedestrian" && gameObject.GetComponent<RCC_CarControllerV3>().speed<3)
         {

@@ -20,15 +20,17 @@ public class PedestrianScripting : MonoBehaviour
             GetComponent<Animator>().SetBool("Terrified", true);
             if (isMale == true)
             {
-                GameManagerScript.instance.SoundEffects.transform.GetChild(10).gameObject.GetComponent<AudioSource>().Play();
+                if (!GameManagerScript.instance.SoundEffects.transform.GetChild(10).gameObject.GetComponent<AudioSource>().isPlaying)
+                    GameManagerScript.instance.SoundEffects.transform.GetChild(10).gameObject.GetComponent<AudioSource>().Play();
             }
             else
             {
-                GameManagerScript.instance.SoundEffects.transform.GetChild(11).gameObject.GetComponent<AudioSource>().Play();
+                if (!GameManagerScript.instance.SoundEffects.transform.GetChild(11).gameObject.GetComponent<AudioSource>().isPlaying)
+                    GameManagerScript.instance.SoundEffects.transform.GetChild(11).gameObject.GetComponent<AudioSource>().Play();
             }
         }
 
-        if (GameManagerScript.instance.shots >= 3 || GameManagerScript.instance.hits >= 3)
+        if (gameObject.transform.GetChild(0).gameObject.activeSelf && !GetComponent<Animator>().GetBool("dead") && (GameManagerScript.instance.shots >= 3 || GameManagerScript.instance.hits >= 3))
         {
             GetComponent<Animator>().SetBool("dead", true);
 
@@ -57,7 +59,7 @@ public class PedestrianScripting : MonoBehaviour
             }
         }
 
-        if (GetComponent<Animator>().GetBool("dead"))
+        if (GetComponent<Animator>().GetBool("dead") && !IsInvoking("Dead"))
         {
 
             GameManagerScript.instance.shots = 0;

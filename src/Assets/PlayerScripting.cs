@@ -68,6 +68,11 @@ public class PlayerScripting : MonoBehaviour
             Reload();
         }
 
+        if (CF2Input.GetKeyUp(KeyCode.F) && GameManagerScript.instance.EnterDoor.activeSelf)
+        {
+            GameManagerScript.instance.OpenDoorTrigger = true;
+        }
+
         OpenDoor();
 
         if (SitPosition == true && GameManagerScript.PlayerInCar)
@@ -86,7 +91,7 @@ public class PlayerScripting : MonoBehaviour
         }
         if (GameManagerScript.instance.hasRifle == true && GameManagerScript.PlayerInCar == false)
         {
-            if (GameManagerScript.instance.TRbullets > 0 && GameManagerScript.instance.CRbullets == 1)
+            if (GameManagerScript.instance.TRbullets > 0 && GameManagerScript.instance.CRbullets == 0)
             {
                 Reload();
                 GameManagerScript.instance.SoundEffects.transform.GetChild(9).gameObject.GetComponent<AudioSource>().Play();
@@ -107,8 +112,8 @@ public class PlayerScripting : MonoBehaviour
             {
                 {
                     gameObject.GetComponent<Animator>().SetTrigger("Preload");
-                    GameManagerScript.instance.TPbullets -= (5 - GameManagerScript.instance.CPbullets);
-                    GameManagerScript.instance.CPbullets = 5;
+                    GameManagerScript.instance.TPbullets -= Mathf.Min(5 - GameManagerScript.instance.CPbullets, GameManagerScript.instance.TPbullets);
+                    GameManagerScript.instance.CPbullets = Mathf.Min(5, PlayerPrefs.GetInt("PBullets"));
                 }
             }
         }
@@ -118,8 +123,8 @@ public class PlayerScripting : MonoBehaviour
             {
                 {
                     gameObject.GetComponent<Animator>().SetTrigger("Rreload");
-                    GameManagerScript.instance.TRbullets -= (10 - GameManagerScript.instance.CRbullets);
-                    GameManagerScript.instance.CRbullets = 10;
+                    GameManagerScript.instance.TRbullets -= Mathf.Min(10 - GameManagerScript.instance.CRbullets, GameManagerScript.instance.TRbullets);
+                    GameManagerScript.instance.CRbullets = Mathf.Min(10, PlayerPrefs.GetInt("RBullets"));
                 }
             }
         }
@@ -359,7 +364,7 @@ public class PlayerScripting : MonoBehaviour
             GameManagerScript.instance.weaponIndex = 0;
 
             print("LeftDoorFound");
-            if (CF2Input.GetKeyUp(KeyCode.F))
+            if (GameManagerScript.instance.OpenDoorTrigger)
             {
                 GameManagerScript.instance.OpenDoorTrigger = false;
 

@@ -14,6 +14,7 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public double at;
+            public Object destroy;
         }
 
         internal static List<GameObject> objects = new List<GameObject>();
@@ -60,7 +61,8 @@ namespace UnityEngine
             List<Invocation> due = invokes.Where(invocation => invocation.at <= time + 1e-6).OrderBy(invocation => invocation.at).ToList();
             invokes.RemoveAll(due.Contains);
             foreach (Invocation invocation in due)
-                if (invocation.target) Call(invocation.target, invocation.method);
+                if (invocation.destroy) destroyQueue.Add(invocation.destroy);
+                else if (invocation.target) Call(invocation.target, invocation.method);
             foreach (Object obj in destroyQueue.ToList())
             {
                 if (obj is GameObject go) DestroyNow(go);

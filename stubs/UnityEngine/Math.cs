@@ -125,6 +125,11 @@ namespace UnityEngine
         {
             return a + (b - a) * Clamp01(t);
         }
+
+        public static int Min(int a, int b)
+        {
+            return a < b ? a : b;
+        }
     }
 
     public static class Random

@@ -39,6 +39,11 @@ namespace UnityEngine
             Engine.destroyQueue.Add(obj);
         }
 
+        public static void Destroy(Object obj, float t)
+        {
+            Engine.invokes.Add(new Engine.Invocation { destroy = obj, at = Engine.time + t });
+        }
+
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
@@ -248,6 +253,11 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, at = Engine.time + time });
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.invokes.Exists(invocation => invocation.target == this && invocation.method == methodName);
         }
 
         public static void print(object message)

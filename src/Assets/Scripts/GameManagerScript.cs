@@ -140,9 +140,9 @@ public class GameManagerScript : MonoBehaviour
         shots = 0;
         hits = 0;
         weaponIndex = 0;
-        CPbullets = 5;
+        CPbullets = Mathf.Min(5, PlayerPrefs.GetInt("PBullets"));
         CSbullets = 1;
-        CRbullets = 10;
+        CRbullets = Mathf.Min(10, PlayerPrefs.GetInt("RBullets"));
 
         AdsManager.Instance.Nativealargedestroy();
         AdsManager.Instance.HideBanner();
