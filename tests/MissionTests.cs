@@ -143,6 +143,14 @@ public class MissionTests : GameTest
         Assert.Equal((stars, 5 + stars, cash, coins), (Pref("MStars7"), Pref("TotalStars"), Pref("TotalCash"), Pref("TotalCoins")));
         Assert.False(Active("MissionCompFailPanel") || Active("Objective") || Active("Objects1_7") || Game.MissionComp);
         Assert.Equal(1, Time.timeScale);
+        StartMission("Mission1_7");
+        GameManagerScript.MissionTime = 1;
+        Game.MissionComp = true;
+        Run("wait 0.1", "send GameManager Buttons Cont", "wait 0.1");
+        Assert.Equal((stars, 5 + stars), (Pref("MStars7"), Pref("TotalStars")));
+        Save("Level2Lock", 1);
+        Run("wait 0.1", "touch Player Mission2_7/Icon");
+        Assert.True(Active("FastFuriousMissionPanel") && Active("FastFuriousMissionPanel/Stars/0"));
     }
 
     [Fact]

@@ -34,6 +34,8 @@ public class DroppedItemScripting : MonoBehaviour {
 					if (PlayerPrefs.GetInt ("PBullets") > 150) {
 						PlayerPrefs.SetInt ("PBullets", 150);
 					}
+				} else {
+					GameManagerScript.instance.DroppedInfoText.text = "+ 0 BULLETS";
 				}
 		}
 			GameManagerScript.instance.DroppedInfoText.gameObject.SetActive (true);

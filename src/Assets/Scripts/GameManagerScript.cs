@@ -159,7 +159,7 @@ public class GameManagerScript : MonoBehaviour
             RCC_Settings.Instance.useSteeringWheelForSteering = false;
         }
 
-        if (instance.DroppedInfoText.gameObject.activeSelf)
+        if (instance.DroppedInfoText.gameObject.activeSelf && !IsInvoking("DestroyInfoText"))
         {
             Invoke("DestroyInfoText", 1);
         }
@@ -385,7 +385,7 @@ public class GameManagerScript : MonoBehaviour
                     MCFstars.transform.GetChild(0).gameObject.SetActive(true);
                     MCFstars.transform.GetChild(1).gameObject.SetActive(true);
                     MCFstars.transform.GetChild(2).gameObject.SetActive(true);
-                    OCoin = 1;
+                    OCoin = int.Parse(RewardedGold[1].text);
                     Ostars = 3;
                 }
                 else if (MissionTime >= (TotalTime / 3) && MissionTime < (TotalTime / 2))
@@ -419,7 +419,7 @@ public class GameManagerScript : MonoBehaviour
                     MCFstars.transform.GetChild(0).gameObject.SetActive(true);
                     MCFstars.transform.GetChild(1).gameObject.SetActive(true);
                     MCFstars.transform.GetChild(2).gameObject.SetActive(true);
-                    OCoin = 1;
+                    OCoin = int.Parse(RewardedGold[1].text);
                     Ostars = 3;
                 }
                 else if (TargetKilled >= (TotalTime / 3) && TargetKilled < (TotalTime / 2))
@@ -1089,9 +1089,9 @@ public class GameManagerScript : MonoBehaviour
 
         }
 
-        print("AchievedStars"+PlayerPrefs.GetInt("MStars"+MissionNo));
+        print("AchievedStars"+PlayerPrefs.GetInt("MStars" + (MissionNo + (LevelNo - 1) * 8)));
         for (int i = 0; i < 7; ++i)
-            Stars[i].transform.GetChild(PlayerPrefs.GetInt("MStars" + MissionNo)).gameObject.SetActive(true);
+            Stars[i].transform.GetChild(PlayerPrefs.GetInt("MStars" + (MissionNo + (LevelNo - 1) * 8))).gameObject.SetActive(true);
 
         if (MissionType == 1)
         {
@@ -1467,11 +1467,13 @@ public class GameManagerScript : MonoBehaviour
                 DeadMissionFailPanel.SetActive(false);
             }
             DCarMItem.ShowItem();
-            PlayerPrefs.SetInt("MStars" + MissionNo, Ostars);
-             PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + Ostars);
+            int bestStars = PlayerPrefs.GetInt("MStars" + (MissionNo + (LevelNo - 1) * 8));
+            PlayerPrefs.SetInt("MStars" + (MissionNo + (LevelNo - 1) * 8), Mathf.Max(bestStars, Ostars));
+             PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + Mathf.Max(0, Ostars - bestStars));
             PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") + Ocash);
             PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") + OCoin);
             MissionComp = false;
+            MPopen = false;
             Objective.SetActive(false);
             TargetKilled = 0;
 
