@@ -112,6 +112,8 @@ public class MainMenuTests : GameTest
         Assert.True(Find("StorePanel").GetComponent<Animator>().GetBool("vehicle"));
         Run("send MainMenu Buttons Items");
         Assert.True(Active("Items") && !Active("Vehicles"));
+        Run("send MainMenu Buttons Rifles", "send MainMenu Buttons StoreNext", "send MainMenu Buttons Pistols", "send MainMenu Buttons Rifles");
+        Assert.Equal("0", Text("SModelCashCost"));
     }
 
     [Fact]
@@ -124,6 +126,9 @@ public class MainMenuTests : GameTest
         Assert.Equal((1, 1000, 1, 1), (Pref("VModels1"), Pref("TotalCash"), Pref("TotalCoins"), MainMenuScripting.CurrentCar));
         Run("send MainMenu Buttons BackStore", "send MainMenu Buttons Store", "send MainMenu Buttons Vehicles");
         Assert.True(!Active("BuyButton") && Active("Equipped"));
+        Save("PModels1", 1);
+        Run("send MainMenu Buttons BackStore", "send MainMenu Buttons Store", "send MainMenu Buttons StoreNext", "send MainMenu Buttons EquipStore", "send MainMenu Buttons BackStore", "send MainMenu Buttons Store");
+        Assert.Equal(1, MainMenuScripting.CurrentPistol);
     }
 
     [Fact]
@@ -139,6 +144,8 @@ public class MainMenuTests : GameTest
         Assert.Equal(1, MainMenuScripting.CurrentCostume);
         Run("send MainMenu Buttons BackRole");
         Assert.True(!Active("RolePanel") && Active("MainMenuPanel"));
+        Run("send MainMenu Buttons Role", "send MainMenu Buttons RolePrev", "send MainMenu Buttons EquipRole", "send MainMenu Buttons BackRole", "send MainMenu Buttons Role");
+        Assert.Equal(0, MainMenuScripting.CurrentCostume);
     }
 
     [Fact]
@@ -146,11 +153,11 @@ public class MainMenuTests : GameTest
     {
         Run("send MainMenu Buttons BuyHealthPack");
         Assert.Equal((1, 3), (Pref("TotalCoins"), Pref("HealthBoosters")));
-        Run("send MainMenu Rewarded", "send MainMenu Buttons BuyToolKit");
+        Run("send MainMenu Buttons BuyToolKit");
         Assert.True(Active("InAppGoldPanel"));
-        Assert.Equal((3, 0), (Pref("TotalCoins"), Pref("RepairKits")));
+        Assert.Equal((1, 0), (Pref("TotalCoins"), Pref("RepairKits")));
         Run("send MainMenu Rewarded", "send MainMenu Buttons BuyToolKit");
-        Assert.Equal((2, 3), (Pref("TotalCoins"), Pref("RepairKits")));
+        Assert.Equal((0, 3), (Pref("TotalCoins"), Pref("RepairKits")));
     }
 
     [Fact]

@@ -382,8 +382,8 @@ public class MainMenuScripting : MonoBehaviour {
             if (PlayerPrefs.GetInt("CModels" + CIndex) == 1)
             {
                 BuyButton2.SetActive(false);
-                SModelCashCost.text = CModelCashCostArray[CIndex].ToString();
-                SModelGoldCost.text = CModelGoldCostArray[CIndex].ToString();
+                RModelCashCost.text = CModelCashCostArray[CIndex].ToString();
+                RModelGoldCost.text = CModelGoldCostArray[CIndex].ToString();
             }
             if (CIndex > 1)
             {
@@ -425,8 +425,8 @@ public class MainMenuScripting : MonoBehaviour {
             Items.SetActive(false);
             NextButton.GetComponent<Button>().interactable = true;
             PrevButton.GetComponent<Button>().interactable = true;
-            SModelCashCost.text = PModelCashCostArray[PIndex].ToString();
-            SModelGoldCost.text = PModelGoldCostArray[PIndex].ToString();
+            SModelCashCost.text = PModelCashCostArray[PlayerPrefs.GetInt("PIndex")].ToString();
+            SModelGoldCost.text = PModelGoldCostArray[PlayerPrefs.GetInt("PIndex")].ToString();
             PIndex = PlayerPrefs.GetInt("PIndex");
             CurrentPistol = PlayerPrefs.GetInt("PIndex");
             Pistols.transform.GetChild(PlayerPrefs.GetInt("PIndex")).gameObject.SetActive(true);
@@ -462,8 +462,8 @@ public class MainMenuScripting : MonoBehaviour {
             Items.SetActive(false);
             NextButton.GetComponent<Button>().interactable = true;
             PrevButton.GetComponent<Button>().interactable = true;
-            SModelCashCost.text = RModelCashCostArray[RIndex].ToString();
-            SModelGoldCost.text = RModelGoldCostArray[RIndex].ToString();
+            SModelCashCost.text = RModelCashCostArray[PlayerPrefs.GetInt("RIndex")].ToString();
+            SModelGoldCost.text = RModelGoldCostArray[PlayerPrefs.GetInt("RIndex")].ToString();
             RIndex = PlayerPrefs.GetInt("RIndex");
             CurrentRifle = PlayerPrefs.GetInt("RIndex");
             Rifles.transform.GetChild(RIndex).gameObject.SetActive(true);
@@ -513,8 +513,8 @@ public class MainMenuScripting : MonoBehaviour {
             Items.SetActive(false);
             NextButton.GetComponent<Button>().interactable = true;
             PrevButton.GetComponent<Button>().interactable = true;
-            SModelCashCost.text = SModelCashCostArray[SIndex].ToString();
-            SModelGoldCost.text = SModelGoldCostArray[SIndex].ToString();
+            SModelCashCost.text = SModelCashCostArray[PlayerPrefs.GetInt("SIndex")].ToString();
+            SModelGoldCost.text = SModelGoldCostArray[PlayerPrefs.GetInt("SIndex")].ToString();
             SIndex = PlayerPrefs.GetInt("SIndex");
             CurrentShotgun = PlayerPrefs.GetInt("SIndex");
 
@@ -548,8 +548,8 @@ public class MainMenuScripting : MonoBehaviour {
             Items.SetActive(false);
             NextButton.GetComponent<Button>().interactable = true;
             PrevButton.GetComponent<Button>().interactable = true;
-            SModelCashCost.text = VModelCashCostArray[VIndex].ToString();
-            SModelGoldCost.text = VModelGoldCostArray[VIndex].ToString();
+            SModelCashCost.text = VModelCashCostArray[PlayerPrefs.GetInt("VIndex")].ToString();
+            SModelGoldCost.text = VModelGoldCostArray[PlayerPrefs.GetInt("VIndex")].ToString();
             VIndex = PlayerPrefs.GetInt("VIndex");
             CurrentCar = PlayerPrefs.GetInt("VIndex");
             Vehicles.transform.GetChild(VIndex).gameObject.SetActive(true);
@@ -976,24 +976,28 @@ public class MainMenuScripting : MonoBehaviour {
             if (Pistols.activeSelf)
             {
                 CurrentPistol = PIndex;
+                PlayerPrefs.SetInt("PIndex", PIndex);
                 EquipButton.SetActive(false);
                 Equipped.SetActive(true);
             }
             else if (Rifles.activeSelf)
             {
                 CurrentRifle = RIndex;
+                PlayerPrefs.SetInt("RIndex", RIndex);
                 EquipButton.SetActive(false);
                 Equipped.SetActive(true);
             }
             else if (Shotguns.activeSelf)
             {
                 CurrentShotgun = SIndex;
+                PlayerPrefs.SetInt("SIndex", SIndex);
                 EquipButton.SetActive(false);
                 Equipped.SetActive(true);
             }
             else if (Vehicles.activeSelf)
             {
                 CurrentCar = VIndex;
+                PlayerPrefs.SetInt("VIndex", VIndex);
                 EquipButton.SetActive(false);
                 Equipped.SetActive(true);
             }
@@ -1026,6 +1030,7 @@ public class MainMenuScripting : MonoBehaviour {
 		if (btnName == "EquipRole")
 		{
 			CurrentCostume = CIndex;
+			PlayerPrefs.SetInt("CIndex", CIndex);
 			EquipButton2.SetActive(false);
 			Equipped2.SetActive(true);
 		}
@@ -1105,10 +1110,10 @@ public class MainMenuScripting : MonoBehaviour {
 		}
         if (btnName == "BuyHealthPack")
         {
-            if (PlayerPrefs.GetInt("TotalCoins") > 3)
+            if (PlayerPrefs.GetInt("TotalCoins") >= 3)
             {
                 PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3);
-                PlayerPrefs.SetInt("HealthBoosters", 3);
+                PlayerPrefs.SetInt("HealthBoosters", PlayerPrefs.GetInt("HealthBoosters") + 3);
             }
             else
             {
@@ -1117,10 +1122,10 @@ public class MainMenuScripting : MonoBehaviour {
         }
         if (btnName == "BuyToolKit")
         {
-            if (PlayerPrefs.GetInt("TotalCoins") > 3)
+            if (PlayerPrefs.GetInt("TotalCoins") >= 3)
             {
                 PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3);
-                PlayerPrefs.SetInt("RepairKits", 3);
+                PlayerPrefs.SetInt("RepairKits", PlayerPrefs.GetInt("RepairKits") + 3);
             }
             else
             {
