@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class RotateTarget : MonoBehaviour
 {
-    public RotateTarget()
-    {
-    }
-
     private void Start()
     {
     }
