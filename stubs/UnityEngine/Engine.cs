@@ -1,5 +1,6 @@
 // Stands in for the Unity player loop and its static services: the host builds the scenes, runs frames and loads
-// levels through Engine; Time, Application, Input, Screen and AudioListener are read and set by the scripts.
+// levels through Engine; Time, Application, Input, Screen, SleepTimeout and AudioListener are read and set by the
+// scripts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -160,6 +161,11 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
     }
 
     public static class AudioListener

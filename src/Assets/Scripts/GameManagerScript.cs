@@ -65,7 +65,7 @@ public class GameManagerScript : MonoBehaviour
        
 
         AudioListener.pause = !MainMenuScripting.Music;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         firstTimeAim = true;
         firstTime = PlayerPrefs.GetInt("IsFirstTime");
         if (firstTime == 0)
