@@ -741,7 +741,7 @@ public class GameManagerScript : MonoBehaviour
                 {
                     if (!Pedestrian.gameObject.GetComponent<Animator>().GetBool("dead"))
                     {
-                        Vector3 direc = Pedestrian.transform.transform.position - Player.transform.position;
+                        Vector3 direc = Pedestrian.transform.position - Player.transform.position;
                         direc.y = 0;
                         Player.transform.rotation = Quaternion.LookRotation(direc);
                         Pedestrian.transform.GetChild(0).gameObject.SetActive(true);
@@ -896,7 +896,7 @@ public class GameManagerScript : MonoBehaviour
             if (GameObject.FindGameObjectWithTag("Pedestrian").activeSelf)
             {
 
-                Vector3 direc = GameObject.FindGameObjectWithTag("Pedestrian").transform.transform.position - Player.transform.position;
+                Vector3 direc = GameObject.FindGameObjectWithTag("Pedestrian").transform.position - Player.transform.position;
                 direc.y = 0;
                 Player.transform.rotation = Quaternion.LookRotation(direc);
                 GameObject.FindGameObjectWithTag("Pedestrian").transform.GetChild(0).gameObject.SetActive(true);
@@ -911,7 +911,7 @@ public class GameManagerScript : MonoBehaviour
 
         if (GameObject.FindGameObjectWithTag("Enemy2") != null && !TargetLocked && GameObject.FindGameObjectWithTag("Enemy2").activeSelf)
         {
-            Vector3 direc = GameObject.FindGameObjectWithTag("Enemy2").transform.transform.position - Player.transform.position;
+            Vector3 direc = GameObject.FindGameObjectWithTag("Enemy2").transform.position - Player.transform.position;
             direc.y = 0;
             Player.transform.rotation = Quaternion.LookRotation(direc);
             GameObject.FindGameObjectWithTag("Enemy2").transform.GetChild(0).gameObject.SetActive(true);
@@ -929,7 +929,7 @@ public class GameManagerScript : MonoBehaviour
             if (GameObject.FindGameObjectWithTag("Enemy").activeSelf)
             {
 
-                Vector3 direc = GameObject.FindGameObjectWithTag("Enemy").transform.transform.position - Player.transform.position;
+                Vector3 direc = GameObject.FindGameObjectWithTag("Enemy").transform.position - Player.transform.position;
                 direc.y = 0;
                 Player.transform.rotation = Quaternion.LookRotation(direc);
                 GameObject.FindGameObjectWithTag("Enemy").transform.GetChild(0).gameObject.SetActive(true);
@@ -945,7 +945,7 @@ public class GameManagerScript : MonoBehaviour
 
         if (TargetLocked && selectedObject.gameObject.activeSelf)
         {
-            Vector3 direc = selectedObject.transform.transform.position - Player.transform.position;
+            Vector3 direc = selectedObject.position - Player.transform.position;
             direc.y = 0;
             Player.transform.rotation = Quaternion.LookRotation(direc);
             selectedObject.gameObject.transform.GetChild(0).gameObject.SetActive(true);
