@@ -110,22 +110,18 @@ public class PlayerScripting : MonoBehaviour
         {
             if (GameManagerScript.instance.TPbullets > 0)
             {
-                {
-                    gameObject.GetComponent<Animator>().SetTrigger("Preload");
-                    GameManagerScript.instance.TPbullets -= Mathf.Min(5 - GameManagerScript.instance.CPbullets, GameManagerScript.instance.TPbullets);
-                    GameManagerScript.instance.CPbullets = Mathf.Min(5, PlayerPrefs.GetInt("PBullets"));
-                }
+                gameObject.GetComponent<Animator>().SetTrigger("Preload");
+                GameManagerScript.instance.TPbullets -= Mathf.Min(5 - GameManagerScript.instance.CPbullets, GameManagerScript.instance.TPbullets);
+                GameManagerScript.instance.CPbullets = Mathf.Min(5, PlayerPrefs.GetInt("PBullets"));
             }
         }
         else if (GameManagerScript.instance.hasRifle)
         {
             if (GameManagerScript.instance.TRbullets > 0)
             {
-                {
-                    gameObject.GetComponent<Animator>().SetTrigger("Rreload");
-                    GameManagerScript.instance.TRbullets -= Mathf.Min(10 - GameManagerScript.instance.CRbullets, GameManagerScript.instance.TRbullets);
-                    GameManagerScript.instance.CRbullets = Mathf.Min(10, PlayerPrefs.GetInt("RBullets"));
-                }
+                gameObject.GetComponent<Animator>().SetTrigger("Rreload");
+                GameManagerScript.instance.TRbullets -= Mathf.Min(10 - GameManagerScript.instance.CRbullets, GameManagerScript.instance.TRbullets);
+                GameManagerScript.instance.CRbullets = Mathf.Min(10, PlayerPrefs.GetInt("RBullets"));
             }
         }
 
