@@ -6,10 +6,10 @@ public class GetInCar : MonoBehaviour {
     public static GetInCar instance;
     public GameObject PlayerPos;
     public GameObject PlayerOpenDoorPos;
-    GameObject temp, temp2;
+    GameObject civilian;
     public float TRepairValue;
     public float CRepairValue;
-    int i;
+    int checkPointIndex;
     void Start () {
 		
         TRepairValue = 100;
@@ -43,7 +43,7 @@ public class GetInCar : MonoBehaviour {
             col.gameObject.GetComponent<Animator>().enabled = false;
             col.gameObject.GetComponent<PedestrianObject>().enabled = false;
             col.gameObject.GetComponent<CapsuleCollider>().enabled = false;
-            temp = col.gameObject;
+            civilian = col.gameObject;
             GameManagerScript.instance.TotalGameKills++;
             if (GameManagerScript.MissionType ==2 && GameManagerScript.instance.MStarted && GameManagerScript.PlayerInCar)
             {
@@ -59,7 +59,7 @@ public class GetInCar : MonoBehaviour {
             {
                 Instantiate(GameManagerScript.instance.DroppedBullets, gameObject.transform.position + new Vector3(0, 0.5f, 0), GameManagerScript.instance.DroppedBullets.transform.rotation);
             }
-            Destroy(temp, 1);
+            Destroy(civilian, 1);
         }
         if (col.tag == "Pedestrian" && gameObject.GetComponent<RCC_CarControllerV3>().speed<3)
         {
@@ -87,11 +87,11 @@ public class GetInCar : MonoBehaviour {
             }
             Destroy(col.gameObject);
         }
-        if (col.tag == "CheckPoint" && !GameManagerScript.instance.MissionCompFailPanel.activeSelf && i < 21)
+        if (col.tag == "CheckPoint" && !GameManagerScript.instance.MissionCompFailPanel.activeSelf && checkPointIndex < 21)
         {
-            GameManagerScript.instance.CheckPooints[GameManagerScript.LevelNo-1].gameObject.transform.GetChild(i).gameObject.SetActive(false);
-            GameManagerScript.instance.CheckPooints[GameManagerScript.LevelNo - 1].gameObject.transform.GetChild(i + 1).gameObject.SetActive(true);
-            i++;
+            GameManagerScript.instance.CheckPooints[GameManagerScript.LevelNo-1].gameObject.transform.GetChild(checkPointIndex).gameObject.SetActive(false);
+            GameManagerScript.instance.CheckPooints[GameManagerScript.LevelNo - 1].gameObject.transform.GetChild(checkPointIndex + 1).gameObject.SetActive(true);
+            checkPointIndex++;
         }
         if(col.tag=="Finish")
         {
@@ -117,7 +117,7 @@ public class GetInCar : MonoBehaviour {
     }
     void DestroyCivilian()
     {
-        Destroy(temp.gameObject);
+        Destroy(civilian);
     }
     void OnTriggerExit(Collider col)
     {
