@@ -46,7 +46,7 @@ public class GameManagerScript : MonoBehaviour
     public int TPbullets, TRbullets, TSbullets, CPbullets, CRbullets, CSbullets;
     public int Mins, Sec;
     public int Tmins, Tsec;
-    private float tempTime,TotalGameTimeFloat;
+    private float TotalGameTimeFloat;
     public int TotalTime, TargetKilled, TotalGameTime, TotalGameKills, TotalHealthBooster, TotalRepairKit;
     public bool MissionComp;
     public int Ostars, Ocash, OCoin;
@@ -58,7 +58,6 @@ public class GameManagerScript : MonoBehaviour
     public GameObject steeringControl , ButtonControl;
     public GameObject StartPanel , Costumes, RetryButton, MainMenuButton;
     public int RandMusic;
-    private int tempcheck;
     public GameObject GetOutToStartMission;
     void Start()
     {
