@@ -21,14 +21,14 @@ public class DayNightBuilding : MonoBehaviour {
 		isDay = !isDay;
 		int i = 0;
 		if (isDay) {
-			foreach (Texture dai in DayT) {
-				mat [i].mainTexture = dai;
+			foreach (Texture day in DayT) {
+				mat [i].mainTexture = day;
 				i++;
 			}
 
 		} else {
-			foreach (Texture nit in NightT) {
-				mat [i].mainTexture = nit;
+			foreach (Texture night in NightT) {
+				mat [i].mainTexture = night;
 				i++;
 			}
 		}
